@@ -1,0 +1,6 @@
+namespace BeldaDor.Tools.ConfigGen.UI
+{
+    internal class CommandOutput
+    {
+    }
+}
