@@ -127,7 +127,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
             var fileNames = Directory.GetFiles(envFold, "*.*", SearchOption.AllDirectories);
             foreach (var file in fileNames)
             {
-                var subPath = file.Substring(envFold.Length).TrimStart('\\');
+                var subPath = file.Substring(envFold.Length).TrimStart('\\', Path.DirectorySeparatorChar);
                 var target = Path.Combine(projFold, subPath);
                 if (File.Exists(target))
                 {

@@ -3,6 +3,11 @@ using System.Windows.Forms;
 
 namespace BeldaDor.Tools.ConfigGen.UI
 {
+    /// <summary>
+    /// 节点命名后调用；返回false时对话框不关闭。两个参数为null表示取消勾选
+    /// </summary>
+    public delegate bool KeyNameSetted(TextBox tbName, TextBox tbValue);
+
     public partial class KeyNameForm : Form
     {
         public string Key { private get; set; }
