@@ -60,7 +60,9 @@ namespace BeldaDor.Tools.ConfigGen.UI
             else
             {
                 //窗体
-                FreeConsole();
+                // kernel32的FreeConsole只在Windows上有
+                if (System.Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    FreeConsole();
                 // Both calls must come before the first window is created, or
                 // SetCompatibleTextRenderingDefault throws.
                 Application.EnableVisualStyles();
