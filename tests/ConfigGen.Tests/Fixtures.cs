@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 using Cmd = BeldaDor.Tools.ConfigGen.UI.Console;
 
@@ -48,8 +50,32 @@ namespace ConfigGen.Tests
             }
         }
 
+        /// <summary>
+        /// A copy of the program in a folder of its own, its install check off (it is not in the
+        /// install folder), its auto update set, and UpdateSiteUrl in upgrade.xml.
+        /// </summary>
+        public static string Install(bool autoUpdate, string updateSiteUrl)
+        {
+            var from = AppDomain.CurrentDomain.BaseDirectory;
+            var dir = NewFolder();
+            foreach (var file in new[] { "ConfigGen.exe", "DotNetZip.dll", "VTemplate.dll", "upgrade.xml" })
+            {
+                File.Copy(Path.Combine(from, file), Path.Combine(dir, file));
+            }
+            Directory.CreateDirectory(Path.Combine(dir, "core"));
+            File.Copy(Path.Combine(from, "core", "NewConfigProfile.xml.tpl"), Path.Combine(dir, "core", "NewConfigProfile.xml.tpl"));
+            var config = XDocument.Load(Path.Combine(from, "ConfigGen.exe.config"));
+            config.Descendants("add").Single(a => (string)a.Attribute("key") == "checkInitDirectory").SetAttributeValue("value", "false");
+            config.Descendants("add").Single(a => (string)a.Attribute("key") == "configGenAutoUpdate").SetAttributeValue("value", autoUpdate.ToString());
+            config.Save(Path.Combine(dir, "ConfigGen.exe.config"));
+            var upgrade = XDocument.Load(Path.Combine(dir, "upgrade.xml"));
+            upgrade.Descendants("UpdateSiteUrl").Single().Value = updateSiteUrl ?? "";
+            upgrade.Save(Path.Combine(dir, "upgrade.xml"));
+            return dir;
+        }
+
         /// <summary>Starts ConfigGen.exe of the given folder under Mono, as the program starts for real.</summary>
-        public static int RunExe(string folder, out string output, string args)
+        public static Process StartExe(string folder, string args, string autoUpdateVariable = null)
         {
             var info = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "ConfigGen.exe") + "\" " + args)
             {
@@ -57,7 +83,13 @@ namespace ConfigGen.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            using (var p = Process.Start(info))
+            info.EnvironmentVariables["ConfigGenAutoUpdate"] = autoUpdateVariable ?? "";
+            return Process.Start(info);
+        }
+
+        public static int RunExe(string folder, out string output, string args, string autoUpdateVariable = null)
+        {
+            using (var p = StartExe(folder, args, autoUpdateVariable))
             {
                 output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
                 p.WaitForExit();

@@ -26,6 +26,16 @@ namespace ConfigGen.Tests
         }
 
         [Fact]
+        public void ProgramWithoutArgumentsKeepsItsWindowOpen()
+        {
+            using (var p = Fixtures.StartExe(Fixtures.Install(false, null), ""))
+            {
+                Assert.False(p.WaitForExit(4000), p.HasExited ? p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd() : "");
+                p.Kill();
+            }
+        }
+
+        [Fact]
         public void ProjectSettingAddsThePreBuildCommandOnlyToAChosenProject()
         {
             var nav = Ui.Open();

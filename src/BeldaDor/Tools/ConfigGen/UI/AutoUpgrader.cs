@@ -145,7 +145,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
         {
             try
             {
-                using (var zip = new ZipFile(zipFile))
+                using (var zip = new ZipFile(zipFile, Encoding.GetEncoding("gb2312")))
                 {
                     zip.AlternateEncoding = Encoding.GetEncoding("gb2312");
                     zip.AlternateEncodingUsage = ZipOption.AsNecessary;
