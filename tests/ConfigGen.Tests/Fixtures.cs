@@ -62,8 +62,6 @@ namespace ConfigGen.Tests
             {
                 File.Copy(Path.Combine(from, file), Path.Combine(dir, file));
             }
-            Directory.CreateDirectory(Path.Combine(dir, "core"));
-            File.Copy(Path.Combine(from, "core", "NewConfigProfile.xml.tpl"), Path.Combine(dir, "core", "NewConfigProfile.xml.tpl"));
             var config = XDocument.Load(Path.Combine(from, "ConfigGen.exe.config"));
             config.Descendants("add").Single(a => (string)a.Attribute("key") == "checkInitDirectory").SetAttributeValue("value", "false");
             config.Descendants("add").Single(a => (string)a.Attribute("key") == "configGenAutoUpdate").SetAttributeValue("value", autoUpdate.ToString());
