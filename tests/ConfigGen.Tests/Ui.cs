@@ -32,11 +32,16 @@ namespace ConfigGen.Tests
             return (T)root.Controls.Find(name, true)[0];
         }
 
-        /// <summary>
-        /// Clicks and returns the texts of the message boxes shown meanwhile (each one closed);
-        /// any other modal form is handed to onDialog.
-        /// </summary>
         public static List<string> Click(Button button, Action<Form> onDialog = null)
+        {
+            return Do(button.PerformClick, onDialog);
+        }
+
+        /// <summary>
+        /// Does the action and returns the texts of the message boxes shown meanwhile (each one
+        /// closed); any other modal form is handed to onDialog.
+        /// </summary>
+        public static List<string> Do(Action action, Action<Form> onDialog = null)
         {
             var messages = new List<string>();
             var seen = new HashSet<Form>();
@@ -54,12 +59,14 @@ namespace ConfigGen.Tests
                         }
                         else if (onDialog != null)
                         {
-                            onDialog(form);
+                            // Outside the tick, so that message boxes the dialog opens are closed too.
+                            var dialog = form;
+                            dialog.BeginInvoke(new Action(() => onDialog(dialog)));
                         }
                     }
                 };
                 timer.Start();
-                button.PerformClick();
+                action();
             }
             Application.DoEvents();
             return messages;

@@ -136,10 +136,14 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             // From here on, ticking and naming edit this file's dictionary through configItems.
             configItems = settings.ConfigItems;
 
+            // Mono's grid maps its column to the list's Name only when its own DataSource is set,
+            // and fails when the list changes under it, so it lets go while the list is replaced.
+            dgKey.DataSource = null;
             bindingSourceKeyValue.DataSource = null;
             // The data source is cleared first so the grid rebinds to the new list instead of
             // keeping the old rows.
             bindingSourceKeyValue.DataSource = configItems.Select(a => new { Name = a.Value, Value = "$" + a.Value }).ToList();
+            dgKey.DataSource = bindingSourceKeyValue;
 
             ConfigFileResult config = this.resultList.GetConfigByFileNameAndEnvName(fileName, "prd");
             if (config == null)
@@ -382,8 +386,10 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 tbName.Text = tbValue.Text = "";
             }
 
+            dgKey.DataSource = null;
             bindingSourceKeyValue.DataSource = null;
             bindingSourceKeyValue.DataSource = configItems.Select(a => new { Name = a.Value, Value = "$" + a.Value }).ToList();
+            dgKey.DataSource = bindingSourceKeyValue;
 
             tvXml.Focus();
             return true;
@@ -470,10 +476,10 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                     // the virtual path is appended to it directly.
                     string path = projcetPath + item.Value.ConfigFile.VirtualDir;
                     string orginalCfgFileNameWithoutExt = System.IO.Path.GetFileNameWithoutExtension(path);
-                    string originalConfig = GetXmlWithDeclaration(xmlInfo.Document);
+                    string originalConfig = GetXmlWithDeclaration(item.Value.ConfigFile.xml.Document);
 
-                    ConfigParse configParse = new ConfigParse(xmlInfo);
-                    string configInfo = configParse.CreateTemplateStr(configItems, orginalCfgFileNameWithoutExt);
+                    ConfigParse configParse = new ConfigParse(item.Value.ConfigFile.xml);
+                    string configInfo = configParse.CreateTemplateStr(item.Value.ConfigItems, orginalCfgFileNameWithoutExt);
 
                     Form frm = new FormShown(item.Value.ConfigFile, configInfo, originalConfig);
                     frm.StartPosition = FormStartPosition.CenterScreen;
@@ -482,12 +488,11 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                         anychanged = true;
                         SaveTplFile(path, frm.Tag.ToString());
 
-                        // configDic is keyed by the lower-cased root node text, which is the
-                        // virtual path. The first entry for a path is kept for the rest of this
-                        // run.
-                        if (!configDic.ContainsKey(tvXml.Nodes[0].Text.ToLower()))
+                        // configDic is keyed by the lower-cased virtual path of each file. The first
+                        // entry for a path is kept for the rest of this run.
+                        if (!configDic.ContainsKey(item.Value.ConfigFile.VirtualDir.ToLower()))
                         {
-                            configDic.Add(tvXml.Nodes[0].Text.ToLower(), configItems);
+                            configDic.Add(item.Value.ConfigFile.VirtualDir.ToLower(), item.Value.ConfigItems);
                         }
                     }
                 }
@@ -583,9 +588,9 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 //遍历该节点的所有属性
                 foreach (var a in element.Attributes())
                 {
-                    // Selections are looked up by the running attribute position, counted in
-                    // document order across the whole file.
-                    if (config.ContainsKey(attProsition.ToString()))
+                    // Selections are looked up by the attribute's path, as the tree and the naming
+                    // dialog store them.
+                    if (config.ContainsKey(a.GetXPath()))
                     {
                         // Dictionary.Add throws on a duplicate key, and that exception is
                         // swallowed, so the first value found for a name is the one kept.
@@ -593,7 +598,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                         {
                             // Each key is the file name without its extension plus the chosen
                             // name. For example, prefix "web" and name "DbConn" give "web_DbConn".
-                            keyValue.Add(string.Format("{0}_{1}", keyPrefix, config[attProsition.ToString()]), a.Value);
+                            keyValue.Add(string.Format("{0}_{1}", keyPrefix, config[a.GetXPath()]), a.Value);
                         }
                         catch (Exception)
                         {
@@ -651,8 +656,6 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 {
                     string path = projectPath + i.VirtualDir;
                     string prefix = System.IO.Path.GetFileNameWithoutExtension(path);
-                    // The position counter restarts at zero for every file, so positions are
-                    // relative to each file's own root.
                     int attProsition = 0;
                     GetProfileData(configDic[i.VirtualDir.ToLower()], i.xml, profileDictionry, prefix, ref attProsition);
                 }
@@ -913,7 +916,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             // Key
             // 
             this.Key.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.Key.DataPropertyName = "Key";
+            this.Key.DataPropertyName = "Name";
             this.Key.FillWeight = 47.71573F;
             this.Key.HeaderText = "名称";
             this.Key.Name = "Key";
