@@ -28,6 +28,8 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
         // Mono的DataGridView不能给绑定的列表新增行，所以表格不绑定，每次修改后写回设置(窗口关闭时保存)
         private void dgvEnvs_Changed(object sender, EventArgs e)
         {
+            // Mono移走新行时也触发RowsRemoved，这时最后一个数据行被当作新行、读不出值，不写回
+            if (e is DataGridViewRowsRemovedEventArgs removed && removed.RowIndex >= dgvEnvs.Rows.Count) return;
             Settings.Instance.Environments = dgvEnvs.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => new ConfigEnv
             {
                 Name = (string)r.Cells["EnvName"].Value,
