@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -81,18 +82,19 @@ namespace ConfigGen.Tests
             Assert.Equal("10.0.0.2", loaded.Environments[1].IP);
 
             // Opening the tab on saved environments keeps every one, in order, with its fields.
+            Func<ConfigEnv, string> fields = e => string.Join("|", e.Name, e.Target, e.DataCenter, e.IISVersion, e.DotNetVersion, e.IP);
             foreach (var count in new[] { 1, 3 })
             {
                 Settings.Instance.Environments = new[] { "prd", "dev", "uat" }.Take(count).Select((name, i) => new ConfigEnv
                 {
                     Name = name, Target = name, DataCenter = "SH", IISVersion = "7.5", DotNetVersion = "4.0", IP = "10.0.0." + (i + 1)
                 }).ToList();
-                var saved = Settings.Instance.Environments.Select(e => string.Join("|", e.Name, e.Target, e.DataCenter, e.IISVersion, e.DotNetVersion, e.IP)).ToList();
+                var saved = Settings.Instance.Environments.Select(fields).ToList();
                 nav = Ui.Open();
                 Ui.Tab(nav, "Profile");
                 nav.Close();
                 loaded = (Settings)load.Invoke(null, null);
-                Assert.Equal(saved, loaded.Environments.Select(e => string.Join("|", e.Name, e.Target, e.DataCenter, e.IISVersion, e.DotNetVersion, e.IP)));
+                Assert.Equal(saved, loaded.Environments.Select(fields));
             }
         }
 

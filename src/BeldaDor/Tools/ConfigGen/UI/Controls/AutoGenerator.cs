@@ -580,8 +580,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
         /// <param name="element">The element.</param>
         /// <param name="keyValue">The key value.</param>
         /// <param name="keyPrefix">The key prefix.</param>
-        /// <param name="attProsition">The att prosition.</param>
-        private void GetProfileData(Dictionary<string, string> config, XElement element, Dictionary<string, string> keyValue, string keyPrefix, ref int attProsition)
+        private void GetProfileData(Dictionary<string, string> config, XElement element, Dictionary<string, string> keyValue, string keyPrefix)
         {
             if (element != null)
             {
@@ -590,7 +589,8 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 {
                     // Selections are looked up by the attribute's path, as the tree and the naming
                     // dialog store them.
-                    if (config.ContainsKey(a.GetXPath()))
+                    string xpath = a.GetXPath();
+                    if (config.ContainsKey(xpath))
                     {
                         // Dictionary.Add throws on a duplicate key, and that exception is
                         // swallowed, so the first value found for a name is the one kept.
@@ -598,18 +598,17 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                         {
                             // Each key is the file name without its extension plus the chosen
                             // name. For example, prefix "web" and name "DbConn" give "web_DbConn".
-                            keyValue.Add(string.Format("{0}_{1}", keyPrefix, config[a.GetXPath()]), a.Value);
+                            keyValue.Add(string.Format("{0}_{1}", keyPrefix, config[xpath]), a.Value);
                         }
                         catch (Exception)
                         {
                         }
                     }
-                    attProsition++;
                 }
                 //遍历该节点的所有子节点
                 foreach (var elements in element.Elements())
                 {
-                    GetProfileData(config, elements, keyValue, keyPrefix, ref attProsition);
+                    GetProfileData(config, elements, keyValue, keyPrefix);
                 }
             }
         }
@@ -656,8 +655,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 {
                     string path = projectPath + i.VirtualDir;
                     string prefix = System.IO.Path.GetFileNameWithoutExtension(path);
-                    int attProsition = 0;
-                    GetProfileData(configDic[i.VirtualDir.ToLower()], i.xml, profileDictionry, prefix, ref attProsition);
+                    GetProfileData(configDic[i.VirtualDir.ToLower()], i.xml, profileDictionry, prefix);
                 }
                 psource.ProfileKeyValue = profileDictionry;
                 listDic.Add(psource);
