@@ -62,7 +62,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
             catch (Exception ex)
             {
                 Logger.Error("Failed to get upgrade package: " + ex);
-                return null;
+                throw;
             }
         }
 
@@ -87,18 +87,20 @@ namespace BeldaDor.Tools.ConfigGen.UI
             if (upgrade.UpdateType.Equals("Config", StringComparison.CurrentCultureIgnoreCase))
             {
                 UpdateXmlFile(upgrade);
-                return 0;
+                return 1;
             }
 
             try
             {
                 // download from site
-                var client = new WebClient();
                 var corezipu = url.TrimEnd('/') + "/core.zip";
                 var corefold = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "core");
                 var corezip = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "core.zip");
 
-                client.DownloadFile(corezipu, corezip);
+                using (var client = new WebClient())
+                {
+                    client.DownloadFile(corezipu, corezip);
+                }
 
                 // unzip
                 Unzip(corezip, corefold);

@@ -37,7 +37,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
                         {
                             System.Console.WriteLine("当前版本已经是最新版本!");
                         }  
-                        return 0;
+                        return res == -1 ? -1 : 0;
                     case "-ge":
                     case "-g":
                         return GenerateConfig(args);
@@ -155,7 +155,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
                 System.Console.WriteLine(ex.Message);
             }
 
-            return 0;
+            return -1;
         }
 
         private static bool ValidateArgs(string[] args)

@@ -32,7 +32,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             {
                 var url = tbxUrl.Text.Trim();
                 var res = Console.Update(url.Length == 0 ? null : new[] { "-u", url });
-                MessageBox.Show(res == 1 ? "更新成功!" : "当前版本已经是最新版本!");
+                MessageBox.Show(res == 1 ? "更新成功!" : res == 0 ? "当前版本已经是最新版本!" : "更新失败!");
                 ShowVersion();
             }
             catch (Exception ex)
