@@ -42,7 +42,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
             // lbValue
             // 
             this.lbValue.AutoSize = true;
-            this.lbValue.Location = new System.Drawing.Point(12, 24);
+            this.lbValue.Location = new System.Drawing.Point(12, 58);
             this.lbValue.Name = "lbValue";
             this.lbValue.Size = new System.Drawing.Size(83, 12);
             this.lbValue.TabIndex = 2;
@@ -52,7 +52,7 @@ namespace BeldaDor.Tools.ConfigGen.UI
             // lbName
             // 
             this.lbName.AutoSize = true;
-            this.lbName.Location = new System.Drawing.Point(12, 58);
+            this.lbName.Location = new System.Drawing.Point(12, 24);
             this.lbName.Name = "lbName";
             this.lbName.Size = new System.Drawing.Size(47, 12);
             this.lbName.TabIndex = 3;

@@ -300,7 +300,10 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 // node top. The horizontal bar gives "-", and the vertical bar is added when the
                 // node is collapsed to make "+".
                 Rectangle rect = new Rectangle((int)barX - 4 - 2, tn.Bounds.Y + 4, 8, 8);
-                e.Graphics.FillRectangle(new SolidBrush(tn.TreeView.BackColor), rect.Left, rect.Top, 9, 9);
+                using (SolidBrush backBrush = new SolidBrush(tn.TreeView.BackColor))
+                {
+                    e.Graphics.FillRectangle(backBrush, rect.Left, rect.Top, 9, 9);
+                }
                 p2.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                 e.Graphics.DrawRectangle(p2, rect);
                 e.Graphics.DrawLine(p, rect.Left + 2, rect.Top + 4, rect.Right - 2, rect.Top + 4);
@@ -312,6 +315,8 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             {
                 e.DrawDefault = true;
             }
+            p.Dispose();
+            p2.Dispose();
         }
 
         private void lvConfigFile_DoubleClick(object sender, EventArgs e)
@@ -325,8 +330,10 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             // The lower-cased virtual path is compared with the list text as shown, so every
             // environment's copy of the selected file is collected.
             List<ConfigFileResult> configList = resultList.ConfigFileList.FindAll(i => i.VirtualDir.ToLower() == selectedFileName);
-            Form frm = new FormConfigShow(configList) { StartPosition = FormStartPosition.CenterScreen };
-            frm.ShowDialog();
+            using (Form frm = new FormConfigShow(configList) { StartPosition = FormStartPosition.CenterScreen })
+            {
+                frm.ShowDialog();
+            }
         }
 
         private bool keyname_KeyNameSetted(TextBox tbName, TextBox tbValue)
@@ -433,8 +440,10 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             string selectedFileName = lvConfigFile.SelectedItems[0].Text;
 
             List<ConfigFileResult> configList = resultList.ConfigFileList.FindAll(i => i.VirtualDir.ToLower() == selectedFileName);
-            Form frm = new FormConfigShow(configList) { StartPosition = FormStartPosition.CenterScreen };
-            frm.ShowDialog();
+            using (Form frm = new FormConfigShow(configList) { StartPosition = FormStartPosition.CenterScreen })
+            {
+                frm.ShowDialog();
+            }
         }
 
         //Create config tpl
@@ -495,6 +504,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                             configDic.Add(item.Value.ConfigFile.VirtualDir.ToLower(), item.Value.ConfigItems);
                         }
                     }
+                    frm.Dispose();
                 }
             }
 
