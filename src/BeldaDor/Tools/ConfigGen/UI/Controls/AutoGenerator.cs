@@ -205,9 +205,9 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             text += ">";
             tn.Text = text;
             //遍历该节点的所有子节点
-            foreach (var elements in element.Elements())
+            foreach (var child in element.Elements())
             {
-                ParseXElement(elements, tn);
+                ParseXElement(child, tn);
             }
             //将父节点添加到TreeView，展示出来
             if (ptn != null)
@@ -227,22 +227,22 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             TreeNode tn = e.Node;
             var barX = tn.Bounds.X - 3;
             p2.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
-            e.Graphics.DrawLine(p2, (int)barX, tn.Bounds.Top + tn.Bounds.Height / 2 + 1, (int)barX - 10, tn.Bounds.Top + tn.Bounds.Height / 2 + 1);
+            e.Graphics.DrawLine(p2, barX, tn.Bounds.Top + tn.Bounds.Height / 2 + 1, barX - 10, tn.Bounds.Top + tn.Bounds.Height / 2 + 1);
 
             if (tn.NextVisibleNode != null)
             {
                 // For the first root node the vertical connector starts at mid-height, so no line
                 // sticks out above it.
                 if (tn.TreeView.Nodes[0] == tn)
-                    e.Graphics.DrawLine(p2, (int)barX - 9, tn.Bounds.Bottom, (int)barX - 9, tn.Bounds.Bottom - tn.Bounds.Height / 2 - 1);
+                    e.Graphics.DrawLine(p2, barX - 9, tn.Bounds.Bottom, barX - 9, tn.Bounds.Bottom - tn.Bounds.Height / 2 - 1);
                 else
                 {
-                    e.Graphics.DrawLine(p2, (int)barX - 9, tn.Bounds.Top, (int)barX - 9, tn.Bounds.Bottom);
+                    e.Graphics.DrawLine(p2, barX - 9, tn.Bounds.Top, barX - 9, tn.Bounds.Bottom);
                 }
             }
             else
             {
-                e.Graphics.DrawLine(p2, (int)barX - 9, tn.Bounds.Top, (int)barX - 9, tn.Bounds.Top + tn.Bounds.Height / 2 + 2);
+                e.Graphics.DrawLine(p2, barX - 9, tn.Bounds.Top, barX - 9, tn.Bounds.Top + tn.Bounds.Height / 2 + 2);
             }
 
             int nodelevel = tn.Level;
@@ -258,9 +258,9 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                     if (currentNode.NextNode != null)
                     {
                         e.Graphics.DrawLine(p2,
-                                                currentNode.Bounds.X - (tn.Bounds.X - (int)barX + 9),
+                                                currentNode.Bounds.X - (tn.Bounds.X - barX + 9),
                                                     currentNode.Bounds.Bottom,
-                                                        currentNode.Bounds.X - (tn.Bounds.X - (int)barX + 9),
+                                                        currentNode.Bounds.X - (tn.Bounds.X - barX + 9),
                                                             currentNode.NextNode.Bounds.Top);
                     }
                     currentNode = currentNode.Parent;
@@ -274,32 +274,32 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             // nodes carry their XPath in Tag and use default drawing.
             if (e.Node.Tag == null && e.Node.Nodes.Count > 0)
             {
-                Color bgBrush = e.Node.BackColor;
-                Color fgpen = e.Node.ForeColor;
+                Color backColor = e.Node.BackColor;
+                Color foreColor = e.Node.ForeColor;
                 if ((e.State & TreeNodeStates.Selected) == TreeNodeStates.Selected)
                 {
-                    bgBrush = SystemColors.Highlight;
-                    fgpen = SystemColors.HighlightText;
+                    backColor = SystemColors.Highlight;
+                    foreColor = SystemColors.HighlightText;
                 }
                 else if ((e.State & TreeNodeStates.Hot) == TreeNodeStates.Hot)
                 {
-                    bgBrush = SystemColors.HotTrack;
-                    fgpen = SystemColors.HighlightText;
+                    backColor = SystemColors.HotTrack;
+                    foreColor = SystemColors.HighlightText;
                 }
-                using (SolidBrush bgbrush = new SolidBrush(bgBrush))
+                using (SolidBrush bgbrush = new SolidBrush(backColor))
                 {
                     e.Graphics.FillRectangle(bgbrush, e.Node.Bounds);
                 }
-                TextRenderer.DrawText(e.Graphics, e.Node.Text, tvXml.Font, e.Node.Bounds, fgpen, bgBrush);
+                TextRenderer.DrawText(e.Graphics, e.Node.Text, tvXml.Font, e.Node.Bounds, foreColor, backColor);
 
                 if ((e.State & TreeNodeStates.Focused) == TreeNodeStates.Focused)
                 {
-                    ControlPaint.DrawFocusRectangle(e.Graphics, e.Node.Bounds, fgpen, bgBrush);
+                    ControlPaint.DrawFocusRectangle(e.Graphics, e.Node.Bounds, foreColor, backColor);
                 }
                 // The expander box is 8 by 8, placed left of the connector and 4 pixels below the
                 // node top. The horizontal bar gives "-", and the vertical bar is added when the
                 // node is collapsed to make "+".
-                Rectangle rect = new Rectangle((int)barX - 4 - 2, tn.Bounds.Y + 4, 8, 8);
+                Rectangle rect = new Rectangle(barX - 4 - 2, tn.Bounds.Y + 4, 8, 8);
                 using (SolidBrush backBrush = new SolidBrush(tn.TreeView.BackColor))
                 {
                     e.Graphics.FillRectangle(backBrush, rect.Left, rect.Top, 9, 9);
@@ -359,7 +359,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                     // the attribute's current value.
                     if (tbValue.Text.Length == 0)
                     {
-                        System.Windows.Forms.MessageBox.Show("值不能为空！");
+                        MessageBox.Show("值不能为空！");
                         tbValue.Text = node.ToolTipText;
                         tbValue.Focus();
                         return false;
@@ -368,7 +368,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                     // name in the template and the profile key.
                     if (configItems.ContainsValue(path))
                     {
-                        System.Windows.Forms.MessageBox.Show(path + "已经存在！");
+                        MessageBox.Show(path + "已经存在！");
                         tbValue.Text = node.ToolTipText;
                         tbValue.Focus();
                         return false;
@@ -412,11 +412,10 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             {
                 if (node.Checked)
                 {
-                    var key = new KeyNameForm() { Key = node.Name, KeyName = node.Name };
-                    using (key)
+                    using (var keyNameForm = new KeyNameForm() { Key = node.Name, KeyName = node.Name })
                     {
-                        key.KeyNameSetted += keyname_KeyNameSetted;
-                        if (key.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
+                        keyNameForm.KeyNameSetted += keyname_KeyNameSetted;
+                        if (keyNameForm.ShowDialog(this) != DialogResult.OK)
                         {
                             // Unticking here raises AfterCheck again with Checked false, which
                             // removes any name stored for this attribute.
@@ -484,7 +483,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                     // The project path ends in a backslash, added when the folder is picked, and
                     // the virtual path is appended to it directly.
                     string path = projcetPath + item.Value.ConfigFile.VirtualDir;
-                    string orginalCfgFileNameWithoutExt = System.IO.Path.GetFileNameWithoutExtension(path);
+                    string orginalCfgFileNameWithoutExt = Path.GetFileNameWithoutExtension(path);
                     string originalConfig = GetXmlWithDeclaration(item.Value.ConfigFile.xml.Document);
 
                     ConfigParse configParse = new ConfigParse(item.Value.ConfigFile.xml);
@@ -492,7 +491,7 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
 
                     Form frm = new FormShown(item.Value.ConfigFile, configInfo, originalConfig);
                     frm.StartPosition = FormStartPosition.CenterScreen;
-                    if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    if (frm.ShowDialog() == DialogResult.OK)
                     {
                         anychanged = true;
                         SaveTplFile(path, frm.Tag.ToString());
@@ -616,9 +615,9 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                     }
                 }
                 //遍历该节点的所有子节点
-                foreach (var elements in element.Elements())
+                foreach (var child in element.Elements())
                 {
-                    GetProfileData(config, elements, keyValue, keyPrefix);
+                    GetProfileData(config, child, keyValue, keyPrefix);
                 }
             }
         }
@@ -652,30 +651,29 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
             #region 生成profile参数
             var config = resultList.ConfigFileList;
 
-            List<ProfileSource> listDic = new List<ProfileSource>();
+            List<ProfileSource> envs = new List<ProfileSource>();
             foreach (var envname in resultList.EnvList)
             {
-                var item = envname;
-                var psource = new ProfileSource() { ConfigEnv = item };
+                var psource = new ProfileSource() { ConfigEnv = envname };
                 Dictionary<string, string> profileDictionry = new Dictionary<string, string>();
                 // Only files that got a template in the last template run are included, matched on
                 // the lower-cased virtual path used as the configDic key.
-                var envcollection = config.FindAll(i => i.ConfigEnv == item && configDic.ContainsKey(i.VirtualDir.ToLower()));
+                var envcollection = config.FindAll(i => i.ConfigEnv == envname && configDic.ContainsKey(i.VirtualDir.ToLower()));
                 foreach (var i in envcollection)
                 {
                     string path = projectPath + i.VirtualDir;
-                    string prefix = System.IO.Path.GetFileNameWithoutExtension(path);
+                    string prefix = Path.GetFileNameWithoutExtension(path);
                     GetProfileData(configDic[i.VirtualDir.ToLower()], i.xml, profileDictionry, prefix);
                 }
                 psource.ProfileKeyValue = profileDictionry;
-                listDic.Add(psource);
+                envs.Add(psource);
             }
 
             // The profile layout comes from a template shipped under "Core" in the application
             // folder, and it is filled with one entry per environment.
-            var datapath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Core\\NewConfigProfile.xml.tpl");
+            var datapath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Core\\NewConfigProfile.xml.tpl");
             TemplateDocument doc = new TemplateDocument(datapath, Encoding.UTF8);
-            doc.SetValue("envs", listDic);
+            doc.SetValue("envs", envs);
 
             StringBuilder sb = new StringBuilder();
 
@@ -684,20 +682,20 @@ namespace BeldaDor.Tools.ConfigGen.UI.Controls
                 doc.Render(sw);
                 sw.Flush();
             }
-            string combine = sb.ToString();
+            string profileContent = sb.ToString();
 
-            int i2 = 1;
-            string path2 = projectPath + "ConfigProfile.xml";
-            string outPutFilename = System.IO.Path.GetFileNameWithoutExtension(path2);
+            int suffix = 1;
+            string profilePath = projectPath + "ConfigProfile.xml";
+            string outPutFilename = Path.GetFileNameWithoutExtension(profilePath);
             // The same suffix rule applies to the profile: "ConfigProfile.xml", then
             // "ConfigProfile_1.xml", then "ConfigProfile_1_2.xml".
-            while (System.IO.File.Exists(path2))
+            while (File.Exists(profilePath))
             {
-                outPutFilename = outPutFilename + "_" + i2.ToString();
-                path2 = projectPath + outPutFilename + ".xml";
-                ++i2;
+                outPutFilename = outPutFilename + "_" + suffix.ToString();
+                profilePath = projectPath + outPutFilename + ".xml";
+                ++suffix;
             }
-            File.WriteAllText(path2, combine, Encoding.UTF8);
+            File.WriteAllText(profilePath, profileContent, Encoding.UTF8);
             MessageBox.Show("ConfigProfile.xml 文件生成成功！");
             #endregion
         }
