@@ -26,17 +26,17 @@ namespace BeldaDor.Tools.ConfigGen.UI
             // 功能3：自动升级功能(可选)
             // 如果发生了升级，更新完毕后直接返回！
             bool bCheckUpdate = false;
-            var v1 = ConfigurationManager.AppSettings["configGenAutoUpdate"];
-            if(!string.IsNullOrWhiteSpace(v1))
+            var autoUpdateSetting = ConfigurationManager.AppSettings["configGenAutoUpdate"];
+            if(!string.IsNullOrWhiteSpace(autoUpdateSetting))
             {
-                bool.TryParse(v1, out bCheckUpdate);
+                bool.TryParse(autoUpdateSetting, out bCheckUpdate);
             }
-            var v2 = System.Environment.GetEnvironmentVariable("ConfigGenAutoUpdate");
-            if(!string.IsNullOrWhiteSpace(v2))
+            var autoUpdateVariable = System.Environment.GetEnvironmentVariable("ConfigGenAutoUpdate");
+            if(!string.IsNullOrWhiteSpace(autoUpdateVariable))
             {
                 // The environment variable overrides the app setting. A value that fails to parse
                 // sets the flag to false, so it turns updating off instead of keeping the setting.
-                bool.TryParse(v2, out bCheckUpdate);
+                bool.TryParse(autoUpdateVariable, out bCheckUpdate);
             }
             // Update runs only when enabled; any result other than OKWithUpdate falls through to
             // normal startup.
@@ -78,11 +78,11 @@ namespace BeldaDor.Tools.ConfigGen.UI
         private static void CheckInstalled()
         {
             bool bCheckInit = true;
-            var v = ConfigurationManager.AppSettings["checkInitDirectory"];
-            if(!string.IsNullOrWhiteSpace(v))
+            var checkInitSetting = ConfigurationManager.AppSettings["checkInitDirectory"];
+            if(!string.IsNullOrWhiteSpace(checkInitSetting))
             {
                 // Unset means check; a value that fails to parse turns the check off.
-                bool.TryParse(ConfigurationManager.AppSettings["checkInitDirectory"], out bCheckInit);
+                bool.TryParse(checkInitSetting, out bCheckInit);
             }
             // BaseDirectory usually ends with a backslash, so both sides drop trailing ones before
             // a case-insensitive compare.
@@ -99,8 +99,8 @@ namespace BeldaDor.Tools.ConfigGen.UI
 
         private static void LoadSettings()
         {
-            string appname = "upgrade.xml";
-            string configfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, appname);
+            string upgradeXml = "upgrade.xml";
+            string configfile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, upgradeXml);
             UpgradeInfo info;
             // upgrade.xml must sit beside the executable, or startup throws here.
             using (var fr = File.OpenRead(configfile))
